@@ -3,7 +3,6 @@ using System.Collections;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using System.Linq;
-using CrazyMinnow.SALSA;
 
 public class Panel_Collection : MonoBehaviour
 {

@@ -1,0 +1,10 @@
+/// <summary>
+/// Language, in the order of the columns of the strings table.
+/// </summary>
+public enum Language
+{
+    English,
+    Portuguese,
+    Spanish,
+    French
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// A spell shown beside a player.
+/// </summary>
+public class Spell_UI : MonoBehaviour
+{
+}

@@ -1,0 +1,68 @@
+// Stand-in for the Unity UI package (UnityEngine.UI): graphics, buttons, toggles, input fields and scroll views.
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+    public abstract class Graphic : UIBehaviour
+    {
+        public virtual Color color { get; set; } = Color.white;
+        public RectTransform rectTransform => (RectTransform)transform;
+    }
+
+    public abstract class MaskableGraphic : Graphic { }
+
+    public class Text : MaskableGraphic
+    {
+        public virtual string text { get; set; } = "";
+        public int fontSize { get; set; } = 14;
+    }
+
+    public class Image : MaskableGraphic
+    {
+        float fill = 1;
+        public Sprite sprite { get; set; }
+        public float fillAmount { get { return fill; } set { fill = Mathf.Clamp01(value); } }
+    }
+
+    public class Selectable : UIBehaviour
+    {
+        Image img;
+        public Image image { get { return img ?? GetComponent<Image>(); } set { img = value; } }
+        public bool interactable { get; set; } = true;
+    }
+
+    public class Button : Selectable, IPointerClickHandler
+    {
+        public class ButtonClickedEvent : UnityEvent { }
+        public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
+        public void OnPointerClick(PointerEventData eventData) { if (isActiveAndEnabled && interactable) onClick.Invoke(); }
+    }
+
+    public class Toggle : Selectable, IPointerClickHandler
+    {
+        public class ToggleEvent : UnityEvent<bool> { }
+        bool on;
+        public ToggleEvent onValueChanged { get; set; } = new ToggleEvent();
+        public bool isOn
+        {
+            get { return on; }
+            set { if (on == value) return; on = value; onValueChanged.Invoke(value); }
+        }
+        public void OnPointerClick(PointerEventData eventData) { if (isActiveAndEnabled && interactable) isOn = !isOn; }
+    }
+
+    public class InputField : Selectable
+    {
+        public string text { get; set; } = "";
+    }
+
+    public class ScrollRect : UIBehaviour
+    {
+        public RectTransform content { get; set; }
+        public bool horizontal { get; set; } = true;
+        public bool vertical { get; set; } = true;
+        public float horizontalNormalizedPosition { get; set; }
+        public float verticalNormalizedPosition { get; set; }
+    }
+}

@@ -1,0 +1,79 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+public class LoginTests
+{
+    [Fact]
+    public void NovoJogadorChegaAoMenuComAConta()
+    {
+        Teste.Iniciar();
+        Teste.Registrar("Ana", 2);
+
+        Assert.Equal("Menu", SceneManager.ActiveScene);
+        Assert.DoesNotContain(Engine.Objects, g => g.name == "IntroLogin");
+        Assert.Equal("Ana", Conta.conta.Nome);
+        Assert.Equal("Ana", Conta.conta.Jogador.Nome);
+        Assert.Equal("Ana", Server_Script.server.username);
+        Assert.Equal(Elemento.Nature, Conta.conta.Jogador.elemento);
+        Assert.True(Conta.conta.primeira);
+        Assert.NotEmpty(Conta.conta.Jogador.deck.deck);
+        Assert.All(Conta.conta.Jogador.deck.deck, c => Assert.Equal(1, Conta.conta.colection[c.ID]));
+        Assert.Equal("Ana", PlayerPrefs.GetString("username"));
+    }
+
+    [Fact]
+    public void JogadorQueVoltaRecebeAContaDoServidor()
+    {
+        string url = Teste.Iniciar();
+        Teste.Registrar("Ana", 1);
+        Conta.conta.Gold = 777;
+        Conta.conta.SetContaServer();
+        Engine.RunUntilIdle();
+        int cartas = Conta.conta.Inventory.Count;
+
+        Jogo.Iniciar(url);
+
+        Assert.Equal("Menu", SceneManager.ActiveScene);
+        Assert.Equal(777, Conta.conta.Gold);
+        Assert.Equal(cartas, Conta.conta.Inventory.Count);
+        Assert.Equal(Elemento.Water, Conta.conta.Jogador.elemento);
+    }
+
+    [Fact]
+    public void NomeTomadoOuCurtoOuSemElementoMostraOErro()
+    {
+        Teste.Iniciar("{\"players\":{\"Bruno\":{\"elemento\":\"0\"}}}");
+        Jogo.TextosMudados();
+
+        Teste.Registrar("Bruno");
+        Assert.Contains("Login/IntroLogin/txt_erro: User already exists.", Jogo.TextosMudados());
+        // The error hides itself after 3 seconds.
+        Assert.False(Jogo.Achar("txt_erro").activeSelf);
+
+        Jogo.Tocar("type username Al");
+        Jogo.Tocar("click IntroLogin Confirm");
+        Assert.Contains("Login/IntroLogin/txt_erro: Your name must have at least 3 characters.", Jogo.TextosMudados());
+
+        Teste.Iniciar();
+        Jogo.Tocar("type username Carla");
+        Jogo.Tocar("click IntroLogin Confirm");
+        Assert.Contains("Login/IntroLogin/txt_erro: You must pick a element.", Jogo.TextosMudados());
+        Assert.Equal("LoadInicio", SceneManager.ActiveScene);
+    }
+
+    [Theory]
+    [InlineData("{\"version\":\"9,0\"}", true, false)]
+    [InlineData("{\"flag\":1}", true, true)]
+    [InlineData("{}", false, false)]
+    public void VersaoDoServidorDecideOPainel(string dados, bool painel, bool continuar)
+    {
+        Teste.Iniciar(dados);
+        Assert.Equal(painel, UI_Manager.ui_manager.panel_versao.activeSelf);
+        Assert.Equal(continuar, UI_Manager.ui_manager.btn_versao_continuar.activeInHierarchy);
+        // Only a version that lets the player on unloads the splash.
+        Assert.Equal(!painel, !System.Linq.Enumerable.Any(Engine.Objects, g => g.name == "Splash"));
+    }
+}
