@@ -15,16 +15,17 @@ public static class Cena
 
     /// <summary>
     /// A new object under pai with the component T, its UI fields filled, and then woken up (Awake).
-    /// ajustar runs before the object wakes, for what the inspector would set on it.
+    /// ajustar runs before the object wakes, for what the inspector would set on it; the fields named
+    /// in deixar are left for the scripts to fill.
     /// </summary>
-    public static T Criar<T>(string nome, GameObject pai, Action<T> ajustar = null) where T : Component
+    public static T Criar<T>(string nome, GameObject pai, Action<T> ajustar = null, params string[] deixar) where T : Component
     {
         GameObject g = new GameObject(nome);
         g.SetActive(false);
         if (pai != null) g.transform.SetParent(pai.transform, false);
         T c = g.AddComponent<T>();
         ajustar?.Invoke(c);
-        Preencher(c);
+        Preencher(c, deixar);
         g.SetActive(true);
         return c;
     }
@@ -39,10 +40,11 @@ public static class Cena
     /// <summary>
     /// Gives each unset UI field of c (and each unset entry of a UI array that has a size) a child.
     /// </summary>
-    public static void Preencher(Component c)
+    public static void Preencher(Component c, params string[] deixar)
     {
         foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
         {
+            if (Array.IndexOf(deixar, f.Name) >= 0) continue;
             if (Array.IndexOf(tiposUI, f.FieldType) >= 0 && f.GetValue(c) == null)
             {
                 f.SetValue(c, Filho(c.gameObject, f.Name, f.FieldType));
@@ -74,6 +76,11 @@ public static class Cena
     /// </summary>
     public static Scroll_Cartas Scroll(string nome, GameObject pai)
     {
-        return null;
+        return Criar<Scroll_Cartas>(nome, pai, s =>
+        {
+            s.scroll = s.gameObject.AddComponent<ScrollRect>();
+            s.CartaUI = UI_Manager.ui_manager.carta_prefab;
+            s.Carta_Vazia = UI_Manager.ui_manager.carta_vazia_prefab;
+        });
     }
 }

@@ -55,6 +55,8 @@ public static partial class Cenas
     // The panels that UI_Manager opens, closed until then.
     static void PaineisUI(UI_Manager ui)
     {
+        ui.carta_prefab = CartaPrefab();
+        ui.carta_vazia_prefab = Cena.Criar<CartaVazia>("CartaVazia", prefabs).gameObject;
         Cena.Preencher(ui);
         ui.panel_confirm_sell = Cena.Criar<Panel_ConfirmSell>("Panel_ConfirmSell", ui.gameObject);
         ui.panel_cartas_deck_train = Cena.Criar<Panel_CartasDeckTrain>("Panel_CartasDeckTrain", ui.gameObject);
@@ -66,6 +68,15 @@ public static partial class Cenas
         }
         ui.btn_versao_continuar.transform.SetParent(ui.panel_versao.transform, false);
         ui.txt_not_enough.transform.SetParent(ui.panel_not_enough.transform, false);
+    }
+
+    // A card: Carta_UI on the root, whose image takes the touches, and the visual as its child.
+    static GameObject CartaPrefab()
+    {
+        Carta_UI c = Cena.Criar<Carta_UI>("Carta", prefabs);
+        c.events = c.gameObject.AddComponent<Image>();
+        Cena.Criar<Carta_UI_Visual>("Visual", c.gameObject, v => v.rect = (RectTransform)c.transform, "scroll", "parent_temp");
+        return c.gameObject;
     }
 
     static void Menu()
