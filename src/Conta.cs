@@ -146,10 +146,6 @@ public class Conta : MonoBehaviour
         colection = LerInts(campos, "colection", Lista_Cartas.cartas.Count);
         Stages = LerInts(campos, "stages", Lista_Stages.lista_stages.inimigos.Count);
         Jogador.deck = new Deck("Deck", LerCartas(campos, "deck"));
-        foreach (Carta c in Jogador.deck.deck)
-        {
-            c.deck = true;
-        }
         Inventory = LerCartas(campos, "inventory");
         if (panel_conta_ui != null)
         {
@@ -181,13 +177,14 @@ public class Conta : MonoBehaviour
         return valores;
     }
 
-    static List<Carta> LerCartas(Dictionary<string, string> campos, string nome)
+    // The player's own cards, whose boost comes from the player's traits.
+    List<Carta> LerCartas(Dictionary<string, string> campos, string nome)
     {
         List<Carta> cartas = new List<Carta>();
         foreach (string s in LerLista(campos, nome))
         {
             string[] c = s.Split(':');
-            Carta carta = new Carta(Lista_Cartas.cartas[int.Parse(c[0])]);
+            Carta carta = new Carta(Lista_Cartas.cartas[int.Parse(c[0])], nome == "deck", Jogador);
             carta.Xp = int.Parse(c[1]);
             carta.Upgrades = int.Parse(c[2]);
             cartas.Add(Carta.CalcularStatsCarta(Carta.CalcularNivelXpCarta(carta)));

@@ -643,7 +643,7 @@ public class Deck_Menu2 : MonoBehaviour {
     /// </summary>
     public int GetXPCarta(int xp_carta, int estrelas)
     {
-        return (int)(xp_carta / (estrelas * 0.1f + 0.9f));
+        return xp_carta * 10 / (estrelas + 9);
     }
 
     public void MostrarDeckNoInventory()

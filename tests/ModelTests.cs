@@ -54,7 +54,10 @@ public class ModelTests
     [Fact]
     public void ConsumedCardXpIntoAThreeStarCard()
     {
-        Deck_Menu2 menu = Cena.Criar<Deck_Menu2>("Deck_Menu2", null);
+        // Inactive, so Awake (which needs the scene's texts) does not run.
+        GameObject g = new GameObject();
+        g.SetActive(false);
+        Deck_Menu2 menu = g.AddComponent<Deck_Menu2>();
         Carta alvo = Nova("Fire31");
         Carta consumida = Nova("Fire11");
 
@@ -106,7 +109,7 @@ public class ModelTests
     [Fact]
     public void LinguaAnswersInTheSavedLanguage()
     {
-        Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.GetTempFileName());
+        Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".prefs"));
         PlayerPrefs.Reload();
 
         Lingua pt = NovaLingua(1);
