@@ -76,4 +76,28 @@ public class LoginTests
         // Only a version that lets the player on unloads the splash.
         Assert.Equal(!painel, !System.Linq.Enumerable.Any(Engine.Objects, g => g.name == "Splash"));
     }
+
+    class Receptor : MonoBehaviour
+    {
+        public int erros;
+        public Dados dados;
+        public void Falhou() { erros++; }
+        public void Receber(Dados d) { dados = d; }
+    }
+
+    [Fact]
+    public void PedidoQueFalhaTentaTresVezesEChamaOErro()
+    {
+        Teste.Iniciar();
+        Receptor r = new GameObject("r").AddComponent<Receptor>();
+        Pedido pedido = new Pedido("http://127.0.0.1:1/checkVersion.php", new WWWForm(), r, "Receber", "Falhou", true);
+
+        Server_Script.server.SetDados(pedido);
+        Engine.RunUntilIdle();
+
+        Assert.Equal(3, pedido.tentativas);
+        Assert.Equal(1, r.erros);
+        Assert.Null(r.dados);
+        Assert.False(Server_Script.server.Panel_Loading.activeSelf);
+    }
 }
