@@ -31,7 +31,7 @@ public class Jogador_Visual : MonoBehaviour {
     {
         this.jogador = jogador;
 
-        img_AvatarJogador.sprite = jogador.Sprite;
+        img_AvatarJogador.sprite = jogador.Foto;
         img_portrait.sprite = jogador.LoadPortrait();
         AtualizarTextos();
     }
