@@ -81,6 +81,7 @@ public static class Cena
             s.scroll = s.gameObject.AddComponent<ScrollRect>();
             s.CartaUI = UI_Manager.ui_manager.carta_prefab;
             s.Carta_Vazia = UI_Manager.ui_manager.carta_vazia_prefab;
+            s.cartas_ui = new System.Collections.Generic.List<Carta_UI_Visual>();
         });
     }
 }

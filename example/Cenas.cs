@@ -40,7 +40,6 @@ public static partial class Cenas
         Cena.Criar<Elementos>("Elementos", gerentes);
         Cena.Criar<Lista_Itens_Script>("Itens", gerentes);
         Cena.Criar<Lista_Stages>("Stages", gerentes);
-        Cena.Criar<Arena_Script>("Arena", gerentes);
         Cena.Criar<Videos>("Videos", gerentes);
         Cena.Criar<Purchaser>("Purchaser", gerentes);
         Cena.Criar<Facebook_Script>("Facebook", gerentes, f =>
@@ -58,9 +57,32 @@ public static partial class Cenas
         ui.carta_prefab = CartaPrefab();
         ui.carta_vazia_prefab = Cena.Criar<CartaVazia>("CartaVazia", prefabs).gameObject;
         Cena.Preencher(ui);
+        ui.slots_new_item = new Item_UI[10];
+        for (int i = 0; i < 10; i++)
+        {
+            Item_UI s = ui.slots_new_item[i] = Cena.Criar<Item_UI>("new_item" + i, ui.panel_new_item);
+            foreach (Text t in new[] { s.txt_nome, s.txt_desc, s.txt_owned }) t.transform.SetParent(s.fundo_desc.transform, false);
+        }
         ui.panel_confirm_sell = Cena.Criar<Panel_ConfirmSell>("Panel_ConfirmSell", ui.gameObject);
+        ui.panel_carta = Cena.Criar<Panel_Carta_UI>("Panel_Carta", ui.gameObject, p =>
+        {
+            void Sob(GameObject pai, params Component[] cs) { foreach (Component c in cs) c.transform.SetParent(pai.transform, false); }
+            p.fusion_panel_prefab = Cena.Criar<Panel_Fusao_UI>("Panel_Fusao", prefabs).gameObject;
+            Cena.Preencher(p, "panel_ativo");
+            p.spells_UI_Panel = new[] { Cena.Criar<Spell_UI_Panel>("Spell", p.panel_spells) };
+            Sob(p.panel_spells, p.txt_NoSpells);
+            Sob(p.panel_fusions, p.txt_NoFusions, p.scroll_fusion_content);
+            Sob(p.scroll_fusion_content.gameObject, p.fusion_pos);
+            Sob(p.panel_source, p.txt_source);
+            Sob(p.panel_botoes, p.txt_Sell);
+            p.panel_fusions.SetActive(false);
+            p.panel_source.SetActive(false);
+        }, "panel_ativo");
+        ui.panel_carta.gameObject.SetActive(false);
+        ui.panel_confirm_sell.panelCarta = ui.panel_carta;
         ui.panel_cartas_deck_train = Cena.Criar<Panel_CartasDeckTrain>("Panel_CartasDeckTrain", ui.gameObject);
-        ui.panel_perfil = Cena.Criar<Panel_Perfil>("Panel_Perfil", ui.gameObject);
+        ui.panel_perfil = Cena.Criar<Panel_Perfil>("Panel_Perfil", ui.gameObject,
+            p => p.jogador_visual = Cena.Criar<Jogador_Visual>("Jogador_Visual", p.gameObject));
         foreach (GameObject g in new[] { ui.panel_versao, ui.panel_not_enough, ui.panel_new_item,
             ui.panel_confirm_sell.gameObject, ui.panel_cartas_deck_train.gameObject, ui.panel_perfil.gameObject })
         {
