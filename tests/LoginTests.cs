@@ -40,6 +40,7 @@ public class LoginTests
         Assert.Equal(777, Conta.conta.Gold);
         Assert.Equal(cartas, Conta.conta.Inventory.Count);
         Assert.Equal(Elemento.Water, Conta.conta.Jogador.elemento);
+        Assert.Empty(Engine.Errors);
     }
 
     [Fact]
