@@ -16,7 +16,8 @@ public class Conta : MonoBehaviour
     public int InventoryMax = 40;
     public int Gold, Gems;
     public int[] Pedras;
-    public int[] social;
+    // Empty until the account arrives, for the menu that reads it before.
+    public int[] social = new int[0];
     public int facebookLike;
     public int[] colection;
     public int[] Stages;
@@ -64,6 +65,34 @@ public class Conta : MonoBehaviour
     public void TesteAdicionarColection(int id)
     {
         colection[id] = 1;
+    }
+
+    /// <summary>
+    /// Gems, gold, the stones of the item's element, or copies of the card into the inventory and
+    /// the collection.
+    /// </summary>
+    public void AdicionarItem(ItemQuantidade item)
+    {
+        switch (item.item.Tipo)
+        {
+            case "gems": Gems += item.quantidade; break;
+            case "gold": Gold += item.quantidade; break;
+            case "pedra":
+                Pedras[System.Array.FindIndex(Elementos.nomes_elementos, e => Lista_Itens_Script.itens["pedra_" + e] == item.item)] += item.quantidade;
+                break;
+            case "carta":
+                for (int i = 0; i < item.quantidade; i++)
+                {
+                    Carta c = Lista_Itens_Script.GetItemCarta(item.item);
+                    Inventory.Add(c);
+                    TesteAdicionarColection(c.ID);
+                }
+                break;
+        }
+        if (panel_conta_ui != null)
+        {
+            panel_conta_ui.AtualizarTextos();
+        }
     }
 
     public void SetContaServer()
@@ -150,6 +179,10 @@ public class Conta : MonoBehaviour
         if (panel_conta_ui != null)
         {
             panel_conta_ui.AtualizarTextos();
+        }
+        if (LikeFacebook.like != null)
+        {
+            LikeFacebook.like.TestarFacebook();
         }
     }
 

@@ -58,9 +58,50 @@ public class UI_Manager : MonoBehaviour
         panel_carta.SetPanelCarta(carta, origem);
     }
 
-    public void SetPainelNewItem(ItemQuantidade[] itens, bool b1, bool b2, int n, Action callback)
+    /// <summary>
+    /// adicionar gives the items to the account; salvar saves it too (the callers that pass false
+    /// save in their callback); the panel opens after espera seconds. callback runs when it closes.
+    /// </summary>
+    public void SetPainelNewItem(ItemQuantidade[] itens, bool adicionar, bool salvar, int espera, Action callback)
     {
         callback_new_item = callback;
+        if (adicionar)
+        {
+            foreach (ItemQuantidade item in itens)
+            {
+                Conta.conta.AdicionarItem(item);
+            }
+        }
+        if (salvar)
+        {
+            Conta.conta.SetContaServer();
+            Conta.conta.SetDeckInventoryServer();
+        }
+        for (int i = 0; i < slots_new_item.Length; i++)
+        {
+            slots_new_item[i].gameObject.SetActive(i < itens.Length);
+            if (i < itens.Length)
+            {
+                slots_new_item[i].SetItem(itens[i], true);
+            }
+        }
+        Invoke("AbrirPainelNewItem", espera);
+    }
+
+    void AbrirPainelNewItem()
+    {
+        panel_new_item.SetActive(true);
+    }
+
+    public void FecharPainelNewItem()
+    {
+        Action callback = callback_new_item;
+        callback_new_item = null;
+        panel_new_item.SetActive(false);
+        if (callback != null)
+        {
+            callback();
+        }
     }
 
     public void SetPainelConfirmSell(int valor)

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
@@ -19,6 +20,8 @@ public static class Teste
             File.WriteAllText(dados, dadosServidor);
         }
         string url = new Server.GameServer(dados).Start();
+        // A new launch drops the store that an earlier game in this process set up, as a new process would.
+        typeof(Purchaser).GetField("m_StoreController", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".prefs"));
         Jogo.Iniciar(url);
         return url;
