@@ -70,7 +70,8 @@ public static partial class Cenas
             p.fusion_panel_prefab = Cena.Criar<Panel_Fusao_UI>("Panel_Fusao", prefabs).gameObject;
             Cena.Preencher(p, "panel_ativo");
             p.spells_UI_Panel = new[] { Cena.Criar<Spell_UI_Panel>("Spell", p.panel_spells) };
-            Sob(p.panel_spells, p.txt_NoSpells);
+            // The sell buttons sit on the spells tab, where a sale closes the panel (Fechar leaves the fusions for the spells).
+            Sob(p.panel_spells, p.txt_NoSpells, p.panel_botoes.transform);
             Sob(p.panel_fusions, p.txt_NoFusions, p.scroll_fusion_content);
             Sob(p.scroll_fusion_content.gameObject, p.fusion_pos);
             Sob(p.panel_source, p.txt_source);
@@ -81,6 +82,8 @@ public static partial class Cenas
         ui.panel_carta.gameObject.SetActive(false);
         ui.panel_confirm_sell.panelCarta = ui.panel_carta;
         ui.panel_cartas_deck_train = Cena.Criar<Panel_CartasDeckTrain>("Panel_CartasDeckTrain", ui.gameObject);
+        Cena.Objeto("txt_pergunta", ui.panel_cartas_deck_train.gameObject).AddComponent<Text>().text = "Deck cards will be consumed. Go on?";
+        ui.panel_not_enough.AddComponent<Panel_Script>();
         ui.panel_perfil = Cena.Criar<Panel_Perfil>("Panel_Perfil", ui.gameObject,
             p => p.jogador_visual = Cena.Criar<Jogador_Visual>("Jogador_Visual", p.gameObject));
         foreach (GameObject g in new[] { ui.panel_versao, ui.panel_not_enough, ui.panel_new_item,

@@ -2,15 +2,14 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// An empty slot: an empty deck place, or a card not yet in the collection.
+/// An empty slot: an empty place i of the deck (b true), or catalogue card i not yet collected.
 /// </summary>
 public class CartaVazia : MonoBehaviour
 {
     public Text txt_numero;
-    public int numero;
 
     public void SetCarta(int i, bool b)
     {
-        numero = i;
+        txt_numero.text = b ? "Empty " + (i + 1) : "No. " + (i + 1);
     }
 }

@@ -1165,6 +1165,7 @@ public class Deck_Menu2 : MonoBehaviour {
         // The new card enters the working inventory here; Confirmar then pushes that list to the
         // account.
         inventory.Add(cartaFusion.carta);
+        cartaFusion.SetOrigem("inventory");
         MudarCarta(scroll_fusion3, scroll_inventory, "inventory", cartaFusion, false);
         RemoverCarta(cartaRemover1);
         RemoverCarta(cartaRemover2);

@@ -10,5 +10,7 @@ public class Spell_UI_Panel : MonoBehaviour
 
     public void SetSpell(Spell spell, Carta carta)
     {
+        txt_nome.text = spell.Nome;
+        txt_descricao.text = spell.Descricao;
     }
 }
