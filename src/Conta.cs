@@ -78,7 +78,7 @@ public class Conta : MonoBehaviour
             case "gems": Gems += item.quantidade; break;
             case "gold": Gold += item.quantidade; break;
             case "pedra":
-                Pedras[System.Array.FindIndex(Elementos.nomes_elementos, e => Lista_Itens_Script.itens["pedra_" + e] == item.item)] += item.quantidade;
+                Pedras[(int)System.Enum.Parse<Elemento>(Lista_Itens_Script.GetNomeChave(item.item))] += item.quantidade;
                 break;
             case "carta":
                 for (int i = 0; i < item.quantidade; i++)

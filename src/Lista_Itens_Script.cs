@@ -30,7 +30,7 @@ public class Lista_Itens_Script : MonoBehaviour
     /// <summary>
     /// The part of the item's key after "pedra_" or "carta_": the element or the card's Descricao.
     /// </summary>
-    static string GetNomeChave(Item item)
+    public static string GetNomeChave(Item item)
     {
         return itens.First(p => p.Value == item).Key.Substring(6);
     }
