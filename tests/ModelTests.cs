@@ -17,7 +17,7 @@ public class ModelTests
     }
 
     [Fact]
-    public void XpCarriesOverAndStopsAtTheCap()
+    public void XpPassaDeNivelEParaNoMaximo()
     {
         // A 1-star card: level n takes 100 n XP, and the cap is level 5.
         Carta c = Nova("Fire11");
@@ -39,7 +39,7 @@ public class ModelTests
     }
 
     [Fact]
-    public void EnhancementRaisesStats()
+    public void EnhanceSobeOsStats()
     {
         // Fire11 has 40 life and 14 damage; level 3 adds 20% and one enhancement another 20%.
         Carta c = Nova("Fire11", 3);
@@ -52,7 +52,7 @@ public class ModelTests
     }
 
     [Fact]
-    public void ConsumedCardXpIntoAThreeStarCard()
+    public void XpDeCartaConsumidaNumaCartaDeTresEstrelas()
     {
         // Inactive, so Awake (which needs the scene's texts) does not run.
         GameObject g = new GameObject();
@@ -74,7 +74,7 @@ public class ModelTests
     }
 
     [Fact]
-    public void FusionLookup()
+    public void BuscaDeFusao()
     {
         List<Carta> inventario = Lista_Cartas.GetInventoryInicial(Elemento.Fire);
         Assert.Equal("Fire22", Lista_Cartas.GetResultadoFusao(inventario[0], inventario[1]));
@@ -86,7 +86,7 @@ public class ModelTests
     }
 
     [Fact]
-    public void LootFromItemNames()
+    public void LootDosNomesDosItens()
     {
         string[] pack = { "carta_Nature26", "carta_Fire21", "carta_Water29", "carta_Dark23", "carta_Nature33", "carta_Fire31", "carta_Water39", "carta_Dark33" };
         Loot loot = new Loot(new[] { "gems", "gold", "pedra_Dark" }, pack);
@@ -107,7 +107,7 @@ public class ModelTests
     }
 
     [Fact]
-    public void LinguaAnswersInTheSavedLanguage()
+    public void LinguaRespondeNaLinguaGuardada()
     {
         Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".prefs"));
         PlayerPrefs.Reload();
