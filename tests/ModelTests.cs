@@ -67,6 +67,7 @@ public class ModelTests
         int bonus = (int)(menu.GetXPCarta(Carta.CalcularUpgradeXP(consumida), alvo.Estrelas) / 1.5f);
         Assert.Equal(83, xp);
         Assert.Equal(55, bonus);
+        Assert.Equal(100, menu.GetXPCarta(120, 3));
 
         Carta.CalcularNivelXpCartaTemp(alvo, xp + bonus);
         Assert.Equal(2, alvo.Nivel);
