@@ -72,6 +72,14 @@ public static class Cena
     }
 
     /// <summary>
+    /// Puts the objects of the given components under pai, as the scene's hierarchy holds them.
+    /// </summary>
+    public static void Sob(GameObject pai, params Component[] cs)
+    {
+        foreach (Component c in cs) c.transform.SetParent(pai.transform, false);
+    }
+
+    /// <summary>
     /// A card scroll: its ScrollRect, the content that holds the cards, and the card prefabs.
     /// </summary>
     public static Scroll_Cartas Scroll(string nome, GameObject pai)

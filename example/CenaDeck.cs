@@ -7,8 +7,6 @@ static partial class Cenas
     // animations, and the main deck view, whose start starts the menu.
     static partial void DeckNovo()
     {
-        // Puts the objects of the menu's fields under pai, as the scene's hierarchy holds them.
-        void Sob(GameObject pai, params Component[] cs) { foreach (Component c in cs) c.transform.SetParent(pai.transform, false); }
         GameObject cena = Cena.Objeto("Deck_Novo", null);
         Cena.Criar<Panel_Conta_UI>("Panel_Conta", cena, p => p.txt_pedras = new Text[4]);
         string[] deixar = { "panel_ativo", "carta_train", "carta_enhanceAnim" };
@@ -25,21 +23,21 @@ static partial class Cenas
             m.train_anim = Cena.Objeto("train_anim", m.gameObject);
             m.anim_train = m.train_anim.AddComponent<Animator>();
             Cena.Preencher(m, deixar);
-            Sob(m.panel_deck, m.txt_Deck, m.txt_Forca, m.txt_Vida, m.txt_Dano, m.scroll_deck);
-            Sob(m.panel_inventory, m.txt_Inventory, m.scroll_inventory, m.txt_noCards_inv);
-            Sob(m.panel_upgrade, m.txt_Nivel_Carta, m.txt_Xp, m.txt_Xp_Extra, m.txt_Vida_Carta, m.txt_Dano_Carta,
+            Cena.Sob(m.panel_deck, m.txt_Deck, m.txt_Forca, m.txt_Vida, m.txt_Dano, m.scroll_deck);
+            Cena.Sob(m.panel_inventory, m.txt_Inventory, m.scroll_inventory, m.txt_noCards_inv);
+            Cena.Sob(m.panel_upgrade, m.txt_Nivel_Carta, m.txt_Xp, m.txt_Xp_Extra, m.txt_Vida_Carta, m.txt_Dano_Carta,
                 m.txt_Vida_Carta_Nova, m.txt_Dano_Carta_Nova, m.txt_custo_upgrade, m.scroll_upgrade_carta, m.scroll_upgrade_monte,
                 m.barra_xp, m.btn_train, m.btn_clearTrain, m.drag_cards_upgrade.transform, m.drag_cards_upgradeMonte.transform);
-            Sob(m.panel_fusion, m.scroll_fusion1, m.scroll_fusion2, m.scroll_fusion3, m.txt_custo_fusion, m.btn_fuse,
+            Cena.Sob(m.panel_fusion, m.scroll_fusion1, m.scroll_fusion2, m.scroll_fusion3, m.txt_custo_fusion, m.btn_fuse,
                 m.drag_cards_fusion1.transform, m.drag_cards_fusion2.transform);
-            Sob(m.panel_enchant, m.scroll_enchant, m.scroll_enchantFinal, m.txt_custo_pedras, m.txt_custo_enchant,
+            Cena.Sob(m.panel_enchant, m.scroll_enchant, m.scroll_enchantFinal, m.txt_custo_pedras, m.txt_custo_enchant,
                 m.txt_Vida_Enchant, m.txt_Dano_Enchant, m.txt_Valor_Enchant, m.txt_Vida_Enchant_Novo, m.txt_Dano_Enchant_Novo,
                 m.txt_Valor_Enchant_Novo, m.img_Pedra, m.btn_enchant, m.drag_cards_enchant.transform);
-            Sob(m.panel_filters, m.toggle_elementos);
-            Sob(m.panel_filters, m.toggle_estrelas);
-            Sob(m.fusion_anim, m.carta_fusion1_anim, m.carta_fusion2_anim, m.carta_fusion3_anim);
-            Sob(m.train_anim, m.pos_Carta_Train_anim.transform, m.barra_xp_train_anim, m.txt_xp_train_anim);
-            Sob(m.anim_enhance.gameObject, m.carta_enhance, m.pedras_enhance[0], m.parts_enhance[0], m.pos_Carta_Enhance_anim.transform);
+            Cena.Sob(m.panel_filters, m.toggle_elementos);
+            Cena.Sob(m.panel_filters, m.toggle_estrelas);
+            Cena.Sob(m.fusion_anim, m.carta_fusion1_anim, m.carta_fusion2_anim, m.carta_fusion3_anim);
+            Cena.Sob(m.train_anim, m.pos_Carta_Train_anim.transform, m.barra_xp_train_anim, m.txt_xp_train_anim);
+            Cena.Sob(m.anim_enhance.gameObject, m.carta_enhance, m.pedras_enhance[0], m.parts_enhance[0], m.pos_Carta_Enhance_anim.transform);
             // The filter toggles call the menu with their index on every change (LimparFilter counts on it).
             for (int i = 0; i < m.toggle_elementos.Length; i++)
             {

@@ -9,6 +9,6 @@ static partial class Cenas
     static partial void MenuLoja(GameObject menu)
     {
         LikeFacebook like = Cena.Criar<LikeFacebook>("LikeFacebook", menu);
-        like.txt_gems.transform.SetParent(like.like_us.transform, false);
+        Cena.Sob(like.like_us, like.txt_gems);
     }
 }

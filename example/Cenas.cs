@@ -61,21 +61,20 @@ public static partial class Cenas
         for (int i = 0; i < 10; i++)
         {
             Item_UI s = ui.slots_new_item[i] = Cena.Criar<Item_UI>("new_item" + i, ui.panel_new_item);
-            foreach (Text t in new[] { s.txt_nome, s.txt_desc, s.txt_owned }) t.transform.SetParent(s.fundo_desc.transform, false);
+            Cena.Sob(s.fundo_desc.gameObject, s.txt_nome, s.txt_desc, s.txt_owned);
         }
         ui.panel_confirm_sell = Cena.Criar<Panel_ConfirmSell>("Panel_ConfirmSell", ui.gameObject);
         ui.panel_carta = Cena.Criar<Panel_Carta_UI>("Panel_Carta", ui.gameObject, p =>
         {
-            void Sob(GameObject pai, params Component[] cs) { foreach (Component c in cs) c.transform.SetParent(pai.transform, false); }
             p.fusion_panel_prefab = Cena.Criar<Panel_Fusao_UI>("Panel_Fusao", prefabs).gameObject;
             Cena.Preencher(p, "panel_ativo");
             p.spells_UI_Panel = new[] { Cena.Criar<Spell_UI_Panel>("Spell", p.panel_spells) };
             // The sell buttons sit on the spells tab, where a sale closes the panel (Fechar leaves the fusions for the spells).
-            Sob(p.panel_spells, p.txt_NoSpells, p.panel_botoes.transform);
-            Sob(p.panel_fusions, p.txt_NoFusions, p.scroll_fusion_content);
-            Sob(p.scroll_fusion_content.gameObject, p.fusion_pos);
-            Sob(p.panel_source, p.txt_source);
-            Sob(p.panel_botoes, p.txt_Sell);
+            Cena.Sob(p.panel_spells, p.txt_NoSpells, p.panel_botoes.transform);
+            Cena.Sob(p.panel_fusions, p.txt_NoFusions, p.scroll_fusion_content);
+            Cena.Sob(p.scroll_fusion_content.gameObject, p.fusion_pos);
+            Cena.Sob(p.panel_source, p.txt_source);
+            Cena.Sob(p.panel_botoes, p.txt_Sell);
             p.panel_fusions.SetActive(false);
             p.panel_source.SetActive(false);
         }, "panel_ativo");
@@ -91,8 +90,8 @@ public static partial class Cenas
         {
             g.SetActive(false);
         }
-        ui.btn_versao_continuar.transform.SetParent(ui.panel_versao.transform, false);
-        ui.txt_not_enough.transform.SetParent(ui.panel_not_enough.transform, false);
+        Cena.Sob(ui.panel_versao, ui.btn_versao_continuar.transform);
+        Cena.Sob(ui.panel_not_enough, ui.txt_not_enough);
     }
 
     // A card: Carta_UI on the root, whose image takes the touches, and the visual as its child.
