@@ -115,22 +115,16 @@ public class Combate : MonoBehaviour
         int[] stages = Conta.conta.Stages;
         if (stages[s] == 0)
         {
-            UI_Manager.ui_manager.SetPainelNewItem(loot.firstClear, true, false, 0, Salvar);
+            UI_Manager.ui_manager.SetPainelNewItem(loot.firstClear, true, false, 0, Conta.conta.Salvar);
         }
         stages[s] = Mathf.Max(stages[s], Mathf.CeilToInt(3f * jogador.Vida / jogador.VidaMax) + 1);
         txt_resultado.text = "Victory";
         panel_pick.SetPainel(loot.loot);
-        Salvar();
+        Conta.conta.Salvar();
     }
 
     public void Perder()
     {
         txt_resultado.text = "Defeat";
-    }
-
-    public void Salvar()
-    {
-        Conta.conta.SetContaServer();
-        Conta.conta.SetDeckInventoryServer();
     }
 }

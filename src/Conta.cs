@@ -58,8 +58,7 @@ public class Conta : MonoBehaviour
         {
             TesteAdicionarColection(c.ID);
         }
-        SetContaServer();
-        SetDeckInventoryServer();
+        Salvar();
     }
 
     public void TesteAdicionarColection(int id)
@@ -119,6 +118,12 @@ public class Conta : MonoBehaviour
         }
         form.AddField("traits", string.Join(",", traits));
         Server_Script.server.SetDados(new Pedido(Server_Script.SetContaURL, form, this, "", "", false));
+    }
+
+    public void Salvar()
+    {
+        SetContaServer();
+        SetDeckInventoryServer();
     }
 
     public void SetDeckInventoryServer()

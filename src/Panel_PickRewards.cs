@@ -34,7 +34,7 @@ public class Panel_PickRewards : MonoBehaviour
         itens[id].SetItem(recompensas[id]);
         itens[id].anim.Play("pick");
         itens_picked++;
-        UI_Manager.ui_manager.SetPainelNewItem(new ItemQuantidade[] { recompensas[id] }, true, false, 0, Combate.combate.Salvar);
+        UI_Manager.ui_manager.SetPainelNewItem(new ItemQuantidade[] { recompensas[id] }, true, false, 0, Conta.conta.Salvar);
         foreach (Item_Reward_Script item in itens)
         {
             if (!item.picked)

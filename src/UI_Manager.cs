@@ -74,8 +74,7 @@ public class UI_Manager : MonoBehaviour
         }
         if (salvar)
         {
-            Conta.conta.SetContaServer();
-            Conta.conta.SetDeckInventoryServer();
+            Conta.conta.Salvar();
         }
         for (int i = 0; i < slots_new_item.Length; i++)
         {
