@@ -51,13 +51,11 @@ public class IntroLogin : MonoBehaviour
         int pos = 0;
         pos = 0;
 
-        // float.Parse uses the current culture, so on devices with a comma decimal separator "1.2"
-        // may not parse as 1.2.
-        float serverVersion = float.Parse(dados.dados[0, pos].Replace(",", "."));
+        // Versions are compared part by part, whatever the device's culture, so "1.10" is above "1.9".
+        System.Version serverVersion = new System.Version(dados.dados[0, pos].Replace(",", "."));
         UI_Manager.ui_manager.multi_gems = int.Parse(dados.dados[0, 3]);
 
-        // Versions are compared as floats, so "1.10" counts as 1.1 and is lower than "1.9".
-        if (serverVersion > float.Parse(Application.version))
+        if (serverVersion > new System.Version(Application.version))
         {
             UI_Manager.ui_manager.AbrirPainelVersao(false);
         }else if(int.Parse(dados.dados[0,2]) == 1)

@@ -34,11 +34,15 @@ public class Item
     }
 
     /// <summary>
-    /// Loads from Resources again on every call; returns null when the path does not exist.
+    /// Loads from Resources again on every call when the item has a path; returns null when the path
+    /// does not exist. An item built with a Sprite keeps it.
     /// </summary>
     public Sprite LoadIcone()
     {
-        Icone = Resources.Load<Sprite>(Icone_file_name);
+        if (Icone_file_name != null)
+        {
+            Icone = Resources.Load<Sprite>(Icone_file_name);
+        }
         return Icone;
     }
 

@@ -90,9 +90,9 @@ public class Jogador {
         this.Sprite = sprite;
 
         this.deck = deck;
+        this.spell = spells;
         this.traits = traits;
 
-        // The spells argument is never stored.
         Vida = GetVidaTrait(false);
 
     }

@@ -137,7 +137,7 @@ public class Scroll_Cartas : MonoBehaviour , UnityEngine.EventSystems.IBeginDrag
 
 
 
-
+		StopCoroutine ("InstanciarCartas");
 		LimparCartas ();
 
 
@@ -437,7 +437,8 @@ public class Scroll_Cartas : MonoBehaviour , UnityEngine.EventSystems.IBeginDrag
 			Destroy (t.gameObject);
 
 		}
-		
+		pos_cartas.transform.DetachChildren ();
+
 
 
 

@@ -151,6 +151,13 @@ public class DeckTests
         Assert.Equal(0, m.scroll_inventory.n_filtradas);
         Assert.Equal(new[] { 35, 40, 40, 40, 50, 50, 50, 88 }, m.scroll_inventory.cartas_ui.Select(c => c.carta.Vida));
         Assert.Empty(Engine.Errors);
+
+        // Laid out again before the last layout ended, the inventory still shows each card once.
+        m.GuardarInvTemp();
+        m.ResetInventory();
+        m.ResetInventory();
+        Engine.RunUntilIdle();
+        Assert.Equal(8, m.scroll_inventory.cartas_ui.Count);
     }
 
     [Fact]

@@ -57,6 +57,11 @@ public class ItensTests
         Assert.True(fechou);
         Assert.False(ui.panel_new_item.activeSelf);
         Assert.Empty(Engine.Errors);
+
+        // An item built with its own sprite keeps it.
+        Sprite icone = Sprite.Create(new Texture2D(4, 4), new Rect(0, 0, 4, 4), Vector2.zero);
+        ui.slots_new_item[0].SetItem(new Item("Chest", "A chest", icone, Color.white, "chest"), 1, false);
+        Assert.Same(icone, ui.slots_new_item[0].icone.sprite);
     }
 
     [Fact]

@@ -1,3 +1,5 @@
+using System;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -76,6 +78,27 @@ public class LoginTests
         Assert.Equal(continuar, UI_Manager.ui_manager.btn_versao_continuar.activeInHierarchy);
         // Only a version that lets the player on unloads the splash.
         Assert.Equal(!painel, !System.Linq.Enumerable.Any(Engine.Objects, g => g.name == "Splash"));
+    }
+
+    [Theory]
+    [InlineData("fr-FR", "1.0", "1,0")]
+    [InlineData("en-US", "1.10", "1,9")]
+    public void VersaoComparaCadaParteEmQualquerCultura(string cultura, string app, string servidor)
+    {
+        CultureInfo antes = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo(cultura);
+        Environment.SetEnvironmentVariable("APP_VERSION", app);
+        try
+        {
+            Teste.Iniciar("{\"version\":\"" + servidor + "\"}");
+            Assert.False(UI_Manager.ui_manager.panel_versao.activeSelf);
+            Assert.Empty(Engine.Errors);
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = antes;
+            Environment.SetEnvironmentVariable("APP_VERSION", null);
+        }
     }
 
     class Receptor : MonoBehaviour
