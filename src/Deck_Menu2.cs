@@ -1507,7 +1507,7 @@ public class Deck_Menu2 : MonoBehaviour {
            xp_atual = xp_temp2 - xp_offset;
             if (xp_atual >= xp_max)
             {
-                xp_offset += xp_temp2;
+                xp_offset += xp_max;
                 xp_atual = xp_temp2 - xp_offset;
                 carta.Nivel++;
                 txt_Nivel_Carta.text = carta.Nivel + "";

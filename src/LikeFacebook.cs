@@ -96,6 +96,7 @@ public class LikeFacebook : MonoBehaviour {
         {
             AndroidJavaObject appInfo = packageList.Call<AndroidJavaObject>("get", i);
             string packageNew = appInfo.Get<string>("packageName");
+            appInfo.Dispose();
             if (packageNew.CompareTo(package) == 0)
             {
                 return true;

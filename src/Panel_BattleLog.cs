@@ -286,6 +286,7 @@ public class Panel_BattleLog : MonoBehaviour
         Texture2D tex = new Texture2D(256, 256);
 
         url.LoadImageIntoTexture(tex);
+        url.Dispose();
 
         jogador.Foto = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f));
 
