@@ -105,7 +105,8 @@ public class Carta_UI_Visual : MonoBehaviour, IPointerDownHandler, IPointerUpHan
             m.MudarCartaParaInventory(this, false, false);
         }
         else if (inv && d != null && Array.IndexOf(slots, d.tipo) >= 0 && d.tipo.StartsWith(m.tipo)
-            && (d.tipo != "upgradeMonte" || m.carta_upgrade != null) && (d.tipo != "fusion2" || m.scroll_fusion1.cartas_ui.Count > 0))
+            && (d.tipo != "upgradeMonte" || m.carta_upgrade != null) && (d.tipo != "fusion2" || m.scroll_fusion1.cartas_ui.Count > 0)
+            && (d.tipo != "upgrade" || carta.Nivel < Carta.CalcularNivelMax(carta.Estrelas)))
         {
             m.MudarCarta(scroll, d, d.tipo, this, false);
         }

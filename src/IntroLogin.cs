@@ -152,6 +152,14 @@ public class IntroLogin : MonoBehaviour
         Facebook_Script.facebook.AlreadyAccount();
     }
 
+    /// <summary>
+    /// The server callback when a request failed its 3 tries.
+    /// </summary>
+    public void Error()
+    {
+        MostrarTextoErro(Lingua.lingua.GetString("connectionError", "Connection error."));
+    }
+
     public void MostrarTextoErro(string erro)
     {
         Som.som.cancel.Play();

@@ -306,7 +306,7 @@ public class Panel_BattleLog : MonoBehaviour
                       jogador.Estrelas,
                       jogador.TrofeusPvp,
                       jogador.WinsPvp,
-                      jogador.JogosPvp > 0 ? (int)((float)jogador.WinsPvp / (float)jogador.JogosPvp * 100) : 0,
+                      jogador.JogosPvp > 0 ? jogador.WinsPvp * 100 / jogador.JogosPvp : 0,
                       jogador.Foto,
                       jogador.deck);
 

@@ -7,7 +7,7 @@ public class BattleLogTests
     // Ana, new, with a lost and a won match against Bruno, newest first.
     static void EntrarComoAna()
     {
-        Teste.Iniciar("{\"players\":{\"Bruno\":{\"elemento\":\"1\",\"nivel\":\"3\",\"trofeus\":\"40\",\"wins\":\"3\",\"jogos\":\"4\",\"stages\":\"3,2,1,0,0,0,0,0,0,0\"," +
+        Teste.Iniciar("{\"players\":{\"Bruno\":{\"elemento\":\"1\",\"nivel\":\"3\",\"trofeus\":\"40\",\"wins\":\"53\",\"jogos\":\"100\",\"stages\":\"3,2,1,0,0,0,0,0,0,0\"," +
             "\"traits\":\"life_boost:2\",\"deck\":\"4:0:0,9:30:1\"}},\"logs\":[" +
             "{\"jogador\":\"Ana\",\"jogador2\":\"Bruno\",\"ganhou\":1,\"trofeus\":12,\"trofeus2\":10,\"age\":7300}," +
             "{\"jogador\":\"Bruno\",\"jogador2\":\"Ana\",\"ganhou\":1,\"trofeus\":9,\"trofeus2\":8,\"age\":30}]}");
@@ -54,7 +54,7 @@ public class BattleLogTests
         Panel_Perfil p = UI_Manager.ui_manager.panel_perfil;
         Assert.True(p.gameObject.activeSelf);
         // Level 3 gives 615 life, and life_boost at level 2 adds 4%, rounded up.
-        Assert.Equal(new[] { "Bruno", "3", "640", "3", "40", "3", "75%" },
+        Assert.Equal(new[] { "Bruno", "3", "640", "3", "40", "53", "53%" },
             new[] { p.txt_nome, p.txt_nivel, p.txt_vida, p.txt_estrelas, p.txt_trofeus, p.txt_wins, p.txt_winRate }.Select(t => t.text));
         Assert.Equal("640", p.jogador_visual.txt_VidaJogador.text);
         Carta[] deck = p.content.Cast<Transform>().Select(t => t.GetComponentInChildren<Carta_UI_Visual>().carta).ToArray();

@@ -163,8 +163,11 @@ public class DeckTests
     [Fact]
     public void XpDoTreinoCustoFaltaDeOuroEFusaoSemPar()
     {
-        Deck_Menu2 m = Abrir(c => c.Inventory.AddRange(new[] { Nivel5("Fire21"), Nivel5("Fire11") }));
+        Deck_Menu2 m = Abrir(c => c.Inventory.AddRange(new[] { Nivel5("Fire21"), Nivel5("Fire11"), Nivel5("Water11") }));
         Menu("Upgrade");
+        // A card at its max level can't be trained.
+        Drag(Inv + "Water11", "scroll_upgrade_carta");
+        Assert.Null(m.carta_upgrade);
         Drag(Inv + "Fire21", "scroll_upgrade_carta");
         Drag(Inv + "Fire13", "scroll_upgrade_monte");
         // 100 xp into a 2-star card: 100 / 1.1 = 90, and two thirds of it for the same element.

@@ -65,6 +65,13 @@ public class LoginTests
         Jogo.Tocar("click IntroLogin Confirm");
         Assert.Contains("Login/IntroLogin/txt_erro: You must pick a element.", Jogo.TextosMudados());
         Assert.Equal("LoadInicio", SceneManager.ActiveScene);
+
+        // With the server down, the third failed try tells the player.
+        Server_Script.url_base = "http://127.0.0.1:1/";
+        Jogo.Tocar("click IntroLogin SelecElemento 0");
+        Jogo.Tocar("click IntroLogin Confirm");
+        Assert.Contains("Login/IntroLogin/txt_erro: Connection error.", Jogo.TextosMudados());
+        Assert.Equal("LoadInicio", SceneManager.ActiveScene);
     }
 
     [Theory]
