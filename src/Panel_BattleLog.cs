@@ -349,6 +349,7 @@ public class Panel_BattleLogs : MonoBehaviour {
             Destroy(t.gameObject);
         }
 
+		StopCoroutine("Instanciar");
 		StartCoroutine("Instanciar");
 	}
 

@@ -97,6 +97,7 @@ public class Panel_Collection : MonoBehaviour
 
         cartas.Clear();
 
+        StopCoroutine("InstanciarCards");
         StartCoroutine("InstanciarCards");
     }
 

@@ -32,6 +32,12 @@ public class BattleLogTests
         Assert.Equal(Color.green, linhas[1].txt_win.color);
         Assert.False(Panel_BattleLogs.panel_battleLogs.txt_noExist.gameObject.activeSelf);
         Assert.Empty(Engine.Errors);
+
+        // Opened again before it was filled, it still shows each log once.
+        Panel_BattleLogs.panel_battleLogs.SetPainel();
+        Panel_BattleLogs.panel_battleLogs.SetPainel();
+        Engine.RunUntilIdle();
+        Assert.Equal(2, Linhas().Length);
     }
 
     [Fact]

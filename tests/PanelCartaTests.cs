@@ -87,5 +87,11 @@ public class PanelCartaTests
         Assert.All(p.cartas.Take(3), g => Assert.NotNull(g.GetComponentInChildren<Carta_UI_Visual>()));
         Assert.Equal(21, p.cartas.Count(g => g.GetComponent<CartaVazia>() != null));
         Assert.Empty(Engine.Errors);
+
+        // Opened again before it was filled, it still holds each card once.
+        p.SetPainel();
+        p.SetPainel();
+        Engine.RunUntilIdle();
+        Assert.Equal(24, p.cartas.Count);
     }
 }
