@@ -115,7 +115,7 @@ public class Combate : MonoBehaviour
         int[] stages = Conta.conta.Stages;
         if (stages[s] == 0)
         {
-            UI_Manager.ui_manager.SetPainelNewItem(loot.firstClear, true, false, 0, Conta.conta.Salvar);
+            UI_Manager.ui_manager.SetPainelNewItem(loot.firstClear, true, false, 0, null);
         }
         stages[s] = Mathf.Max(stages[s], Mathf.CeilToInt(3f * jogador.Vida / jogador.VidaMax) + 1);
         txt_resultado.text = "Victory";
