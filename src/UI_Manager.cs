@@ -60,7 +60,8 @@ public class UI_Manager : MonoBehaviour
 
     /// <summary>
     /// adicionar gives the items to the account; salvar saves it too (the callers that pass false
-    /// save in their callback); the panel opens after espera seconds. callback runs when it closes.
+    /// save in their callback, or right after the call); the panel opens after espera seconds.
+    /// callback, which may be null, runs when it closes.
     /// </summary>
     public void SetPainelNewItem(ItemQuantidade[] itens, bool adicionar, bool salvar, int espera, Action callback)
     {
