@@ -26,8 +26,7 @@ public class IntroLogin : MonoBehaviour
     void Start()
     {
         Application.targetFrameRate = 60;
-        // -1 is Screen.SleepTimeout.NeverSleep, so the screen stays on during login.
-        Screen.sleepTimeout = -1;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
         img_selec.gameObject.SetActive(false);
 
         CheckVersion();
@@ -48,11 +47,8 @@ public class IntroLogin : MonoBehaviour
     /// </summary>
     public void ReceberVersion(Dados dados)
     {
-        int pos = 0;
-        pos = 0;
-
         // Versions are compared part by part, whatever the device's culture, so "1.10" is above "1.9".
-        System.Version serverVersion = new System.Version(dados.dados[0, pos].Replace(",", "."));
+        System.Version serverVersion = new System.Version(dados.dados[0, 0].Replace(",", "."));
         UI_Manager.ui_manager.multi_gems = int.Parse(dados.dados[0, 3]);
 
         if (serverVersion > new System.Version(Application.version))
