@@ -74,8 +74,6 @@ public class Jogador {
 
         this.Nome = Nome;
         this.Xp = 0;
-        // Nivel is assigned to itself here, so it stays 0 and Vida is never set.
-        this.Nivel = Nivel;
         this.Foto = Conta.conta.AvatarDefault;
         this.elemento = elemento;
 
