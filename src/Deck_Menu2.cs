@@ -452,7 +452,7 @@ public class Deck_Menu2 : MonoBehaviour {
                 carta_temp = Carta.CalcularNivelXpCartaTemp(carta_temp, xp_temp + xp_bonus_temp);
                 txt_Nivel_Carta.text = "" + carta_temp.Nivel;
                 txt_Xp.text = carta_temp.Xp + "/" + Carta.CalcularXpMax(carta_temp);
-                barra_xp.fillAmount = (float)carta_temp.Xp / (float)Carta.CalcularXpMax(carta_temp);
+                barra_xp.fillAmount = (float)carta_temp.Xp / Carta.CalcularXpMax(carta_temp);
 
                 // At the level cap the XP text reads "MAX" and the bar is full, whatever XP is
                 // left over.
@@ -614,23 +614,22 @@ public class Deck_Menu2 : MonoBehaviour {
     public void Clear()
     {
         Som.som.cancel.Play();
-        // The i--, i++ pair leaves i at 0, and each call removes the first card from
-        // scroll_deck.cartas_ui, so the loop runs until the deck scroll is empty.
-        for (int i = 0; i < scroll_deck.cartas_ui.Count; i--, i++)
+        // Each call removes the first card from scroll_deck.cartas_ui, so the loop runs until the
+        // deck scroll is empty.
+        while (scroll_deck.cartas_ui.Count > 0)
         {
-            MudarCartaParaInventory(scroll_deck.cartas_ui[i], false, false);
+            MudarCartaParaInventory(scroll_deck.cartas_ui[0], false, false);
         }
     }
 
     /// <summary>
-    /// Same index-0 pattern: each MudarCarta removes the first consumed card until the pile is
-    /// empty.
+    /// Each MudarCarta removes the first consumed card until the pile is empty.
     /// </summary>
     public void ClearUpgradeMonte(bool instant)
     {
-        for (int i = 0; i < scroll_upgrade_monte.cartas_ui.Count; i--, i++)
+        while (scroll_upgrade_monte.cartas_ui.Count > 0)
         {
-            MudarCarta(scroll_upgrade_monte, scroll_inventory, "inventory", scroll_upgrade_monte.cartas_ui[i], instant);
+            MudarCarta(scroll_upgrade_monte, scroll_inventory, "inventory", scroll_upgrade_monte.cartas_ui[0], instant);
         }
     }
 #endregion
@@ -648,11 +647,11 @@ public class Deck_Menu2 : MonoBehaviour {
 
     public void MostrarDeckNoInventory()
     {
-        // Index stays 0 while each call removes the head of the deck scroll. temp = true moves
-        // only the visuals, so deck membership is kept.
-        for (int i = 0; i < scroll_deck.cartas_ui.Count; i--, i++)
+        // Each call removes the head of the deck scroll. temp = true moves only the visuals, so
+        // deck membership is kept.
+        while (scroll_deck.cartas_ui.Count > 0)
         {
-            MudarCartaParaInventory(scroll_deck.cartas_ui[i], true, true);
+            MudarCartaParaInventory(scroll_deck.cartas_ui[0], true, true);
         }
     }
 
@@ -777,9 +776,7 @@ public class Deck_Menu2 : MonoBehaviour {
                     carta.filtrada = false;
                 }
 
-                if (carta.filtrada == true)
-                { }
-                else
+                if (carta.filtrada == false)
                 {
                     if (Filtro_estrelas.Contains(true))
                     {
@@ -1137,7 +1134,7 @@ public class Deck_Menu2 : MonoBehaviour {
     public void SomFusao()
     {
         Som.som.newItem.Play();
-        Som.som.barra_encher.Play((ulong)1);
+        Som.som.barra_encher.Play(1);
     }
 
     public void EsperarTapFusion()
@@ -1375,7 +1372,7 @@ public class Deck_Menu2 : MonoBehaviour {
         carta_train = carta;
 
         //XP anim
-        float xp_temp2 = carta_visual.carta.Xp;
+        float xp_lerp = carta_visual.carta.Xp;
         // Lerp closes 7% of the remaining gap each frame and never reaches the target exactly. The
         // loop stops within 0.4 of it, and the extra 1 makes sure the true total is passed.
         float xp_total = carta_visual.carta.Xp + xp_temp + xp_bonus_temp + 1;
@@ -1389,10 +1386,10 @@ public class Deck_Menu2 : MonoBehaviour {
         yield return new WaitForSeconds(0.8f);
 
         Som.som.barra_encher.Play();
-        while(xp_temp2 < xp_total - 0.4f)
+        while(xp_lerp < xp_total - 0.4f)
         {
-            xp_temp2 = Mathf.Lerp(xp_temp2, xp_total, 0.07f);
-            xp_atual = xp_temp2 - xp_offset;
+            xp_lerp = Mathf.Lerp(xp_lerp, xp_total, 0.07f);
+            xp_atual = xp_lerp - xp_offset;
             if (xp_atual >= xp_max )
             {
                 Som.som.levelUp.Play();
@@ -1400,13 +1397,12 @@ public class Deck_Menu2 : MonoBehaviour {
                 // Level-ups carry overflow: xp_offset collects each level's max, so xp_atual is
                 // the progress inside the current level.
                 xp_offset += xp_max;
-                xp_atual = xp_temp2 - xp_offset;
+                xp_atual = xp_lerp - xp_offset;
                 carta_visual.carta.Nivel++;
                 carta_visual.carta.Xp = 0;
                 carta_visual.carta = Carta.CalcularStatsCarta(carta_visual.carta);
                 carta_visual.AtualizarTextos();
                 xp_max = Carta.CalcularXpMax(carta_visual.carta);
-                barra_xp_train_anim.fillAmount = 0 / xp_max;
                 txt_xp_train_anim.text = 0 + "/" + xp_max;
                 barra_xp_train_anim.fillAmount = xp_atual / xp_max;
 
@@ -1458,11 +1454,10 @@ public class Deck_Menu2 : MonoBehaviour {
         carta_upgrade.carta = Carta.CalcularNivelXpCartaTemp(carta_upgrade.carta, xp_temp + xp_bonus_temp);
         carta_upgrade.carta = Carta.CalcularStatsCarta(carta_upgrade.carta);
         carta_upgrade.AtualizarTextos();
-        // Index stays at 0; the card is taken off the pile list before RemoverCarta so it is not
-        // handled twice.
-        for (int i = 0; i < scroll_upgrade_monte.cartas_ui.Count; i--, i++)
+        // The card is taken off the pile list before RemoverCarta so it is not handled twice.
+        while (scroll_upgrade_monte.cartas_ui.Count > 0)
         {
-            Carta_UI_Visual card_monte = scroll_upgrade_monte.cartas_ui[i];
+            Carta_UI_Visual card_monte = scroll_upgrade_monte.cartas_ui[0];
             scroll_upgrade_monte.cartas_ui.Remove(card_monte);
             RemoverCarta(card_monte);
             xp_temp = 0;
@@ -1492,23 +1487,22 @@ public class Deck_Menu2 : MonoBehaviour {
     {
         Carta carta = new Carta(scroll_upgrade_carta.cartas_ui[0].carta);
 
-        float xp_temp2 = carta.Xp;
-        float reward_xp = xp_temp + xp_bonus_temp;
+        float xp_lerp = carta.Xp;
         float xp_total = carta.Xp + xp_temp + xp_bonus_temp;
         float xp_offset = 0;
         float xp_atual = carta.Xp ;
         float xp_max = Carta.CalcularXpMax(carta);
 
         // Same lerp scheme as TrainAnim, with a 10% step and a 0.5 stop margin.
-        while (xp_temp2 < xp_total - 0.5f)
+        while (xp_lerp < xp_total - 0.5f)
         {
-            xp_temp2 = Mathf.Lerp(xp_temp2, xp_total, 0.1f);
+            xp_lerp = Mathf.Lerp(xp_lerp, xp_total, 0.1f);
             
-           xp_atual = xp_temp2 - xp_offset;
+           xp_atual = xp_lerp - xp_offset;
             if (xp_atual >= xp_max)
             {
                 xp_offset += xp_max;
-                xp_atual = xp_temp2 - xp_offset;
+                xp_atual = xp_lerp - xp_offset;
                 carta.Nivel++;
                 txt_Nivel_Carta.text = carta.Nivel + "";
                 xp_max = Carta.CalcularXpMax(carta);

@@ -141,7 +141,7 @@ public class Panel_Carta_UI : Panel_Script
         carta_UI.SetCartaVisual(carta, true, false, tipo, origem, true);
 
 
-        barra_xp.fillAmount = (float)carta.Xp / (float)Carta.CalcularXpMax(carta);
+        barra_xp.fillAmount = (float)carta.Xp / Carta.CalcularXpMax(carta);
         txt_xp.text = carta.Xp + "/" + Carta.CalcularXpMax(carta);
         // At the level cap, the text and full bar replace the Xp ratio computed just above.
         if (carta.Nivel >= Carta.CalcularNivelMax(carta.Estrelas))
