@@ -1358,8 +1358,7 @@ public class Deck_Menu2 : MonoBehaviour {
 
         GameObject carta = Instantiate(scroll_deck.CartaUI, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
         carta.transform.SetParent(pos_Carta_Train_anim.transform, false);
-        RectTransform rect = carta.GetComponent<RectTransform>();
-        rect.anchoredPosition = new Vector3(0, 0, 0);
+        carta.GetComponent<RectTransform>().anchoredPosition = new Vector3(0, 0, 0);
         Carta_UI_Visual carta_visual = carta.GetComponentInChildren<Carta_UI_Visual>();
 
         carta_visual.SetCartaVisual(new Carta(carta_upgrade.carta), true, true, "deck", "panelFusao",true);
@@ -1561,8 +1560,7 @@ public class Deck_Menu2 : MonoBehaviour {
         GameObject carta = Instantiate(scroll_deck.CartaUI, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
         carta.transform.SetParent(carta_enhance.transform, false);
         carta.GetComponent<RectTransform>().localScale = new Vector3(1,1,1);
-        RectTransform rect = carta.GetComponent<RectTransform>();
-        rect.anchoredPosition = new Vector3(0, 0, 0);
+        carta.GetComponent<RectTransform>().anchoredPosition = new Vector3(0, 0, 0);
 
 
         Carta_UI_Visual card = carta.GetComponentInChildren<Carta_UI_Visual>();

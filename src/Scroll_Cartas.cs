@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
-public class Scroll_Cartas : MonoBehaviour , UnityEngine.EventSystems.IBeginDragHandler, UnityEngine.EventSystems.IEndDragHandler {
+public class Scroll_Cartas : MonoBehaviour , IBeginDragHandler, IEndDragHandler {
 
 
 	public List<Carta> cartas;
@@ -168,7 +168,7 @@ public class Scroll_Cartas : MonoBehaviour , UnityEngine.EventSystems.IBeginDrag
 
         if (tipo == "Deck_Main") {
 
-			for(int i = 0; i < 10;i++){
+			for(int i = 0; i < Conta.conta.CartasDeckMax;i++){
 
 				if (i < cartas.Count) {
                     CriarCarta(i);
@@ -286,9 +286,7 @@ public class Scroll_Cartas : MonoBehaviour , UnityEngine.EventSystems.IBeginDrag
 		carta.transform.SetParent (pos_cartas.transform, false);
 
 
-		RectTransform rect_temp = carta.GetComponent<RectTransform> ();
-
-		rect_temp.anchoredPosition = new Vector3 (x_inicial + (i * x_inc), 0, 0);
+		carta.GetComponent<RectTransform> ().anchoredPosition = new Vector3 (x_inicial + (i * x_inc), 0, 0);
 
 
 		Carta_UI_Visual c = carta.GetComponentInChildren<Carta_UI_Visual> ();
@@ -351,9 +349,7 @@ public class Scroll_Cartas : MonoBehaviour , UnityEngine.EventSystems.IBeginDrag
 		carta.transform.SetParent (pos_cartas.transform, false);
 
 
-		RectTransform rect_temp = carta.GetComponent<RectTransform> ();
-
-		rect_temp.anchoredPosition = new Vector3 (x_inicial + (i * x_inc), 0, 0);
+		carta.GetComponent<RectTransform> ().anchoredPosition = new Vector3 (x_inicial + (i * x_inc), 0, 0);
 
 
 		CartaVazia c = carta.GetComponent<CartaVazia>();
