@@ -118,9 +118,9 @@ public class Panel_Carta_UI : Panel_Script
     /// <summary>
     /// Rebuilds the whole card view; the visual is created once and reused for later cards.
     /// </summary>
-    public void SetPanelCarta(Carta carta_UI_visual, string origem)
+    public void SetPanelCarta(Carta carta, string origem)
     {
-        carta = carta_UI_visual;
+        this.carta = carta;
 
         img_gradiente.color = Elementos.elem.cor_elementos[(int)carta.Elemento];
 
