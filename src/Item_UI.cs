@@ -82,7 +82,7 @@ public class Item_UI : MonoBehaviour {
             UI_Manager.ui_manager.item_selec = this;
 
             // Cards open the full card panel instead of the small popup.
-            if (item.item.Tipo == ("carta"))
+            if (item.item.Tipo == "carta")
             {
                 UI_Manager.ui_manager.AbrirPanelCarta(Lista_Itens_Script.GetItemCarta(item.item),"panel");
 

@@ -201,17 +201,17 @@ public class Panel_BattleLog : MonoBehaviour
         //stats
         jogador.WinsPvp = int.Parse(dados[0, x]); x++; //wins
         jogador.JogosPvp = int.Parse(dados[0, x]);//jogos
-        int aux = 0;
+        int estrelas = 0;
         for (int i = 0; i < Conta.conta.Stages.Length; i++)
         {
             // A stage stored as 0 adds nothing, and any other value adds one less than its stored
             // value, so stored 3 counts 2 stars.
             if (int.Parse(dados[1, i]) > 0)
             {
-                aux += (int.Parse(dados[1, i]) - 1);
+                estrelas += (int.Parse(dados[1, i]) - 1);
             }
         }
-        jogador.Estrelas = aux;
+        jogador.Estrelas = estrelas;
 
         //chars
         if (dados[2, 0] != string.Empty)
@@ -240,7 +240,7 @@ public class Panel_BattleLog : MonoBehaviour
             {
                 Carta c = new Carta(Lista_Cartas.cartas[int.Parse(dados[i, 0])], true, jogador);
 
-                c.Xp = (int.Parse(dados[i, 1]));
+                c.Xp = int.Parse(dados[i, 1]);
                 c.Upgrades = int.Parse(dados[i, 2]);
                 // Level is derived from Xp and Upgrades first, and stats are then computed from
                 // that level.
@@ -253,7 +253,7 @@ public class Panel_BattleLog : MonoBehaviour
 
         // An empty id or "0" means no linked social network account, so the default avatar is
         // kept.
-        if ((jogador.facebook_id != string.Empty && jogador.facebook_id != "0"))
+        if (jogador.facebook_id != string.Empty && jogador.facebook_id != "0")
         {
             if (jogador.Foto == null || jogador.Foto == Conta.conta.AvatarDefault)
             {
