@@ -62,7 +62,7 @@ public class Item_Reward_Script : MonoBehaviour {
     }
 
     /// <summary>
-    /// Likely an animation event: pauses the animation and shows the pay buttons.
+    /// Animation event: pauses the animation and shows the pay buttons.
     /// </summary>
     public void AtivarBotoes()
     {
