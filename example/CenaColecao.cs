@@ -16,7 +16,6 @@ static partial class Cenas
             p.y_inc = 220;
             Cena.Preencher(p);
             p.content.SetParent(p.scroll.transform, false);
-            p.scroll.content = p.content;
         });
     }
 }

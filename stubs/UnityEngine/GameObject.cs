@@ -83,9 +83,7 @@ namespace UnityEngine
         public override string name { get { return gameObject?.name; } set { gameObject.name = value; } }
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public Component GetComponent(Type type) => gameObject.GetComponent(type);
-        public T[] GetComponents<T>() => gameObject.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => gameObject.GetComponentInChildren<T>(includeInactive);
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
         public void SendMessage(string methodName) => gameObject.SendMessage(methodName);
         public void SendMessage(string methodName, object value) => gameObject.SendMessage(methodName, value);
     }
@@ -98,7 +96,6 @@ namespace UnityEngine
         public Vector3 localPosition { get; set; }
         public Vector3 localScale { get; set; } = Vector3.one;
         public Quaternion localRotation { get; set; } = Quaternion.identity;
-        public Quaternion rotation { get { return localRotation; } set { localRotation = value; } }
         public Vector3 position
         {
             get { return parentT is null ? localPosition : parentT.position + localPosition; }
@@ -107,15 +104,6 @@ namespace UnityEngine
         public Transform parent { get { return parentT; } set { SetParent(value); } }
         public Transform root => parentT is null ? this : parentT.root;
         public int childCount => children.Count;
-        public Transform GetChild(int index) => children[index];
-        public int GetSiblingIndex() => parentT is null ? 0 : parentT.children.IndexOf(this);
-        public Transform Find(string n)
-        {
-            var t = this;
-            foreach (var part in n.Split('/'))
-                if ((t = t.children.FirstOrDefault(c => c.name == part)) is null) return null;
-            return t;
-        }
         public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
 
         public void SetParent(Transform p) => SetParent(p, true);
@@ -142,20 +130,7 @@ namespace UnityEngine
     {
         public Vector2 anchoredPosition { get { return localPosition; } set { localPosition = new Vector3(value.x, value.y, localPosition.z); } }
         public Vector2 sizeDelta { get; set; } = new Vector2(100, 100);
-        public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
-        public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
-        public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
-        public Rect rect
-        {
-            get { var s = Size; return new Rect(-pivot.x * s.x, -pivot.y * s.y, s.x, s.y); }
-        }
-        Vector2 Size
-        {
-            get
-            {
-                var ps = parent is RectTransform p ? p.Size : new Vector2(Screen.width, Screen.height);
-                return new Vector2(sizeDelta.x + (anchorMax.x - anchorMin.x) * ps.x, sizeDelta.y + (anchorMax.y - anchorMin.y) * ps.y);
-            }
-        }
+        // centred anchors and pivot: the rect is sizeDelta around the position
+        public Rect rect => new Rect(-sizeDelta.x / 2, -sizeDelta.y / 2, sizeDelta.x, sizeDelta.y);
     }
 }

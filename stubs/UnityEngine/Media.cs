@@ -40,33 +40,24 @@ namespace UnityEngine
 
     public sealed class AudioSource : Behaviour
     {
-        public float volume { get; set; } = 1;
-        public bool mute { get; set; }
         public bool isPlaying { get; private set; }
         public void Play() => isPlaying = isActiveAndEnabled;
         public void Play(ulong delay) => Play();
-        public void Stop() => isPlaying = false;
     }
 
     public sealed class ParticleSystem : Component
     {
         public bool isPlaying { get; private set; } = true;
         public bool isPaused { get; private set; }
-        public bool isStopped => !isPlaying && !isPaused;
         public Color startColor { get; set; } = Color.white;
         public void Play() { isPlaying = true; isPaused = false; }
         public void Pause() { isPlaying = false; isPaused = true; }
-        public void Stop() { isPlaying = false; isPaused = false; }
     }
 
-    public class Renderer : Component
-    {
-        public bool enabled { get; set; } = true;
-    }
+    public class Renderer : Component { }
 
     public sealed class SpriteRenderer : Renderer
     {
         public Sprite sprite { get; set; }
-        public Color color { get; set; } = Color.white;
     }
 }

@@ -44,7 +44,6 @@ namespace UnityEngine
         public void StopCoroutine(string methodName) => Engine.Stop(c => ReferenceEquals(c.owner, this) && c.method == methodName);
         public void StopCoroutine(IEnumerator routine) => Engine.Stop(c => ReferenceEquals(c.owner, this) && c.routine == routine);
         public void StopCoroutine(Coroutine routine) => Engine.Stop(c => c == routine);
-        public void StopAllCoroutines() => Engine.Stop(c => ReferenceEquals(c.owner, this));
 
         public static void print(object message) => Debug.Log(message);
     }
@@ -76,6 +75,5 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; }
-        public float progress => isDone ? 1 : 0;
     }
 }

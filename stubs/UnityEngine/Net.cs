@@ -25,7 +25,6 @@ namespace UnityEngine
         public WWW(string url) : this(url, null) { }
         public WWW(string url, WWWForm form)
         {
-            this.url = url;
             Engine.WwwStart();
             Task.Run(async () =>
             {
@@ -40,13 +39,10 @@ namespace UnityEngine
             });
         }
 
-        public string url { get; }
         public bool isDone => finished;
-        public float progress => finished ? 1 : 0;
         public string error => finished ? err : null;
         public byte[] bytes => finished ? body : Array.Empty<byte>();
         public string text => Encoding.UTF8.GetString(bytes);
-        public Texture2D texture { get { var t = new Texture2D(8, 8); LoadImageIntoTexture(t); return t; } }
         public void LoadImageIntoTexture(Texture2D tex) => tex.Load(bytes);
         public void Dispose() { }
     }

@@ -12,24 +12,20 @@ namespace UnityEngine
     {
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
-        public static float unscaledTime { get; private set; }
-        public static float unscaledDeltaTime { get; private set; }
         public static int frameCount { get; private set; }
         public static float timeScale { get; set; } = 1;
 
         internal static void Advance(float dt)
         {
             frameCount++;
-            unscaledDeltaTime = dt; unscaledTime += dt;
             deltaTime = dt * timeScale; time += deltaTime;
         }
-        internal static void Reset() { time = deltaTime = unscaledTime = unscaledDeltaTime = 0; frameCount = 0; timeScale = 1; }
+        internal static void Reset() { time = deltaTime = 0; frameCount = 0; timeScale = 1; }
     }
 
     public static class Debug
     {
         public static void Log(object message) => Console.Out.WriteLine(message ?? "Null");
-        public static void LogWarning(object message) => Console.Out.WriteLine("Warning: " + message);
         public static void LogError(object message) => Console.Out.WriteLine("Error: " + message);
         public static void LogException(Exception exception) => Console.Out.WriteLine("Exception: " + exception);
     }
@@ -53,14 +49,11 @@ namespace UnityEngine
         static string Get(string key, string type) => D.TryGetValue(key, out var v) && v[0] == type ? v[1] : null;
 
         public static void SetInt(string key, int value) => Set(key, "int", value.ToString(CI));
-        public static void SetFloat(string key, float value) => Set(key, "float", value.ToString(CI));
         public static void SetString(string key, string value) => Set(key, "string", value);
         public static int GetInt(string key, int defaultValue = 0) => Get(key, "int") is string s ? int.Parse(s, CI) : defaultValue;
-        public static float GetFloat(string key, float defaultValue = 0) => Get(key, "float") is string s ? float.Parse(s, CI) : defaultValue;
         public static string GetString(string key, string defaultValue = "") => Get(key, "string") ?? defaultValue;
         public static bool HasKey(string key) => D.ContainsKey(key);
         public static void DeleteKey(string key) { if (D.Remove(key)) Save(); }
-        public static void DeleteAll() { D.Clear(); Save(); }
     }
 
     public enum SystemLanguage { English, French, German, Italian, Portuguese, Spanish, Unknown }
@@ -77,15 +70,12 @@ namespace UnityEngine
         public static string loadedLevelName => SceneManager.ActiveScene;
         public static int targetFrameRate { get; set; } = -1;
         public static void OpenURL(string url) => Debug.Log("OpenURL " + url);
-        public static void Quit() => Debug.Log("Quit");
         internal static void Reset() { systemLanguage = SystemLanguage.English; platform = RuntimePlatform.Android; }
         static Application() => Reset();
     }
 
     public static class Screen
     {
-        public static int width => 1280;
-        public static int height => 720;
         public static int sleepTimeout { get; set; }
     }
 
@@ -97,19 +87,17 @@ namespace UnityEngine
     public static class Input
     {
         static readonly Queue<bool> script = new Queue<bool>();
-        static bool want, held, down, up;
+        static bool want, held;
         public static Vector3 mousePosition { get; set; }
         public static void SetMouse(Vector3 pos, bool pressed) { mousePosition = pos; script.Clear(); want = pressed; }
         public static void Press() { script.Enqueue(true); script.Enqueue(false); }
         public static bool GetMouseButton(int button) => button == 0 && held;
-        public static bool GetMouseButtonDown(int button) => button == 0 && down;
-        public static bool GetMouseButtonUp(int button) => button == 0 && up;
         internal static void Advance()
         {
             if (script.Count > 0) want = script.Dequeue();
-            down = want && !held; up = !want && held; held = want;
+            held = want;
         }
-        internal static void Reset() { script.Clear(); want = held = down = up = false; mousePosition = Vector3.zero; }
+        internal static void Reset() { script.Clear(); want = held = false; mousePosition = Vector3.zero; }
     }
 
     public sealed class Camera : Behaviour

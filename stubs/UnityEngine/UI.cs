@@ -15,7 +15,6 @@ namespace UnityEngine.UI
     public class Text : MaskableGraphic
     {
         public virtual string text { get; set; } = "";
-        public int fontSize { get; set; } = 14;
     }
 
     public class Image : MaskableGraphic
@@ -32,14 +31,9 @@ namespace UnityEngine.UI
         public bool interactable { get; set; } = true;
     }
 
-    public class Button : Selectable, IPointerClickHandler
-    {
-        public class ButtonClickedEvent : UnityEvent { }
-        public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
-        public void OnPointerClick(PointerEventData eventData) { if (isActiveAndEnabled && interactable) onClick.Invoke(); }
-    }
+    public class Button : Selectable { }
 
-    public class Toggle : Selectable, IPointerClickHandler
+    public class Toggle : Selectable
     {
         public class ToggleEvent : UnityEvent<bool> { }
         bool on;
@@ -49,7 +43,6 @@ namespace UnityEngine.UI
             get { return on; }
             set { if (on == value) return; on = value; onValueChanged.Invoke(value); }
         }
-        public void OnPointerClick(PointerEventData eventData) { if (isActiveAndEnabled && interactable) isOn = !isOn; }
     }
 
     public class InputField : Selectable
@@ -59,10 +52,7 @@ namespace UnityEngine.UI
 
     public class ScrollRect : UIBehaviour
     {
-        public RectTransform content { get; set; }
         public bool horizontal { get; set; } = true;
-        public bool vertical { get; set; } = true;
         public float horizontalNormalizedPosition { get; set; }
-        public float verticalNormalizedPosition { get; set; }
     }
 }
