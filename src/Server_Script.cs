@@ -77,18 +77,19 @@ public class Server_Script : MonoBehaviour
         {
             linhas = new string[0];
         }
+        string[][] celulas = new string[linhas.Length][];
         int colunas = 0;
-        foreach (string l in linhas)
+        for (int i = 0; i < linhas.Length; i++)
         {
-            colunas = Mathf.Max(colunas, l.Split('|').Length);
+            celulas[i] = linhas[i].TrimEnd('\r').Split('|');
+            colunas = Mathf.Max(colunas, celulas[i].Length);
         }
         string[,] grid = new string[linhas.Length, colunas];
         for (int i = 0; i < linhas.Length; i++)
         {
-            string[] celulas = linhas[i].TrimEnd('\r').Split('|');
-            for (int j = 0; j < celulas.Length; j++)
+            for (int j = 0; j < celulas[i].Length; j++)
             {
-                grid[i, j] = celulas[j];
+                grid[i, j] = celulas[i][j];
             }
         }
         return new Dados(grid, linhas.Length, colunas);
