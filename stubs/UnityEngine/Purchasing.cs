@@ -54,20 +54,18 @@ namespace UnityEngine.Purchasing
     {
         internal readonly List<ProductDefinition> products = new List<ProductDefinition>();
         public static ConfigurationBuilder Instance(IPurchasingModule first, params IPurchasingModule[] rest) => new ConfigurationBuilder();
-        public ConfigurationBuilder AddProduct(string id, ProductType type) => AddProduct(id, type, null);
         public ConfigurationBuilder AddProduct(string id, ProductType type, IDs storeIDs)
         {
-            products.Add(new ProductDefinition(id, storeIDs?.For(UnityPurchasing.StoreName) ?? id, type));
+            products.Add(new ProductDefinition(id, storeIDs?.For(UnityPurchasing.StoreName) ?? id));
             return this;
         }
     }
 
     public class ProductDefinition
     {
-        public ProductDefinition(string id, string storeSpecificId, ProductType type) { this.id = id; this.storeSpecificId = storeSpecificId; this.type = type; }
+        public ProductDefinition(string id, string storeSpecificId) { this.id = id; this.storeSpecificId = storeSpecificId; }
         public string id { get; }
         public string storeSpecificId { get; }
-        public ProductType type { get; }
     }
 
     public class Product
@@ -76,8 +74,6 @@ namespace UnityEngine.Purchasing
         public ProductDefinition definition { get; }
         public bool availableToPurchase => true;
         public string receipt { get; internal set; }
-        public bool hasReceipt => receipt != null;
-        public string transactionID { get; internal set; }
     }
 
     public class ProductCollection
@@ -119,7 +115,6 @@ namespace UnityEngine.Purchasing
                 if (product == null || !products.all.Contains(product)) { listener.OnPurchaseFailed(product, PurchaseFailureReason.ProductUnavailable); return; }
                 if (!paid) { listener.OnPurchaseFailed(product, PurchaseFailureReason.UserCancelled); return; }
                 var r = new Receipt(Guid.NewGuid().ToString("N"), product.definition.id, DateTime.UtcNow, Application.identifier);
-                product.transactionID = r.transactionID;
                 product.receipt = JsonSerializer.Serialize(new { Store = StoreName, TransactionID = r.transactionID, ProductID = r.productID, PurchaseDate = r.purchaseDate, AppId = r.appId });
                 issued[product.receipt] = r;
                 listener.ProcessPurchase(new PurchaseEventArgs(product));

@@ -26,8 +26,7 @@ namespace UnityEngine.UI
 
     public class Selectable : UIBehaviour
     {
-        Image img;
-        public Image image { get { return img ?? GetComponent<Image>(); } set { img = value; } }
+        public Image image { get; set; }
         public bool interactable { get; set; } = true;
     }
 
